@@ -1,0 +1,4 @@
+// A stand-in for the Unity engine's UI text.
+namespace UnityEngine.UI;
+
+public class Text : Behaviour { }
