@@ -71,16 +71,9 @@ public static class SceneManager
                 if (d.x * d.x + d.y * d.y >= (a.radius + b.radius) * (a.radius + b.radius)) continue;
                 now.Add((a, b));
                 if (touching.Contains((a, b))) continue;
-                if (a.isTrigger || b.isTrigger)
-                {
-                    a.gameObject.Send("OnTriggerEnter2D", b);
-                    b.gameObject.Send("OnTriggerEnter2D", a);
-                }
-                else
-                {
-                    a.gameObject.Send("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
-                    b.gameObject.Send("OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
-                }
+                bool trigger = a.isTrigger || b.isTrigger;
+                foreach (var (x, y) in new[] { (a, b), (b, a) })
+                    x.gameObject.Send(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? y : new Collision2D { gameObject = y.gameObject });
             }
         touching = now;
     }
