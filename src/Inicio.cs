@@ -5,7 +5,8 @@ public class Inicio : MonoBehaviour
 {   
     void Start()
     {
-        
+        // A new game begins here: undo the freeze of a game over.
+        Time.timeScale = 1;
     }
 
     // Update is called once per frame

@@ -58,8 +58,8 @@ public class player : MonoBehaviour
             }
         }else{
             canvas.SetActive(true);
-            // Freezing time stops all Time.deltaTime movement; it is not restored here, so a scene
-            // reload relies on something else to reset it.
+            // Freezing time stops all Time.deltaTime movement; the title screen restores it for the
+            // next game.
             Time.timeScale = 0;
         }
         

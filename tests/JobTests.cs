@@ -167,9 +167,12 @@ public class JobTests
     }
 
     [Fact]
-    public void RPlaysAgainThroughTheTitle()
+    public void RPlaysAgainThroughTheTitleAfterAGameOver()
     {
         NewGame();
+        Touch();
+        Touch();
+        Touch();
         Play("R");
         Assert.Equal("Title", SceneManager.scene);
         Play("Space");
