@@ -8,7 +8,7 @@ using static Game;
 public class JobTests
 {
     static Transform Find(string name) => GameObject.Find(name)?.transform;
-    static Transform ship => Find("Player");
+    static Transform Ship => Find("Player");
     static GameObject[] Bullets() => SceneManager.objects.Where(o => o.name == "bullet").ToArray();
     static void Shoot() { Play("Space"); Play(" 40"); }
 
@@ -22,12 +22,12 @@ public class JobTests
         Play("");
     }
 
-    // An enemy touches the ship for a while, then leaves.
+    // An enemy touches the Ship for a while, then leaves.
     static void Touch()
     {
-        Find("Enemy1").position = ship.position + new Vector3(.5f, 0, 0);
+        Find("Enemy1").position = Ship.position + new Vector3(.5f, 0, 0);
         Play(" 20");
-        Find("Enemy1").position = ship.position + new Vector3(5, 0, 0);
+        Find("Enemy1").position = Ship.position + new Vector3(5, 0, 0);
         Play("");
     }
 
@@ -53,10 +53,10 @@ public class JobTests
         Play(" 150");
         Assert.Equal("player", animator.played);
         Play("RightArrow 25");
-        Assert.Equal(220, ship.rotation.eulerAngles.z, .01);
-        var from = ship.position;
+        Assert.Equal(220, Ship.rotation.eulerAngles.z, .01);
+        var from = Ship.position;
         Play("UpArrow 10");
-        Assert.Equal(0, Vector3.Distance(from + ship.up * 2, ship.position), .01);
+        Assert.Equal(0, Vector3.Distance(from + Ship.up * 2, Ship.position), .01);
     }
 
     [Fact]
@@ -77,22 +77,22 @@ public class JobTests
         Play("Space");
         Play(" 10");
         var bullet = Assert.Single(Bullets()).transform;
-        Assert.Equal(ship.rotation, bullet.rotation);
-        Assert.Equal(0, Vector3.Distance(ship.position + ship.up, bullet.position), .01);
+        Assert.Equal(Ship.rotation, bullet.rotation);
+        Assert.Equal(0, Vector3.Distance(Ship.position + Ship.up, bullet.position), .01);
     }
 
     [Fact]
     public void BulletsHurtTargetsUntilDeadButNeverTheShip()
     {
         NewGame();
-        ship.position = new Vector3(6, 0, 0);
+        Ship.position = new Vector3(6, 0, 0);
         Shoot();
         Assert.Empty(Bullets());
         Assert.Equal("cellRecive", GameObject.Find("Cell").GetComponent<Animator>().played);
         Assert.Equal("strike", GameObject.Find("SoundFX").GetComponents<AudioSource>()[1].played.name);
         var enemy = GameObject.Find("Enemy1");
         enemy.GetComponent<MovimientoEnemigo>().moveSpeed = 0;
-        ship.position = enemy.transform.position - new Vector3(0, 4, 0);
+        Ship.position = enemy.transform.position - new Vector3(0, 4, 0);
         Shoot();
         Assert.Empty(enemy.GetComponent<Animator>().parameters);
         Shoot();
@@ -115,9 +115,9 @@ public class JobTests
         Assert.Equal(from, enemy.position);
         Play(" 10");
         Assert.Equal(1, (enemy.rotation * new Vector3(1, 0, 0)).x, .01);
-        ship.position = enemy.position + new Vector3(2, 0, 0);
+        Ship.position = enemy.position + new Vector3(2, 0, 0);
         Play(" 10");
-        Assert.Equal(1.6, Vector3.Distance(enemy.position, ship.position), .05);
+        Assert.Equal(1.6, Vector3.Distance(enemy.position, Ship.position), .05);
         Play(" 40");
         from = enemy.position;
         Play(" 20");
@@ -141,13 +141,13 @@ public class JobTests
     {
         NewGame();
         Assert.Null(Find("good"));
-        ship.position = new Vector3(6, 0, 0);
+        Ship.position = new Vector3(6, 0, 0);
         for (int i = 0; i < 5; i++) Shoot();
         Assert.True(GameObject.Find("GameController").GetComponent<GameEngine>().won);
         Assert.NotNull(Find("good"));
-        var at = (ship.position, Find("Enemy1").position);
+        var at = (Ship.position, Find("Enemy1").position);
         Play("UpArrow 10");
-        Assert.Equal(at, (ship.position, Find("Enemy1").position));
+        Assert.Equal(at, (Ship.position, Find("Enemy1").position));
     }
 
     [Fact]
@@ -160,9 +160,9 @@ public class JobTests
         Touch();
         Assert.NotNull(Find("Canvas"));
         Assert.Equal(0, Time.timeScale);
-        var at = (ship.position, Find("Main Camera").position);
+        var at = (Ship.position, Find("Main Camera").position);
         Play("UpArrow Space 10");
-        Assert.Equal(at, (ship.position, Find("Main Camera").position));
+        Assert.Equal(at, (Ship.position, Find("Main Camera").position));
         Assert.Empty(Bullets());
     }
 
@@ -178,7 +178,7 @@ public class JobTests
         Play("Space");
         Play("");
         Play("UpArrow 10");
-        Assert.Equal(2, ship.position.y, .01);
+        Assert.Equal(2, Ship.position.y, .01);
     }
 
     [Fact]
@@ -197,7 +197,7 @@ public class JobTests
         NewGame();
         Play(" 10");
         Assert.Equal(0, Find("Stars").position.x);
-        ship.position = new Vector3(1, 0, 0);
+        Ship.position = new Vector3(1, 0, 0);
         Play(" 10");
         Assert.Equal(-.1, Find("Stars").position.x, .001);
     }
