@@ -126,17 +126,17 @@ public struct Vector3
     // than maxSpeed allows.
     public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed = float.PositiveInfinity)
     {
-        float dt = Time.deltaTime, w = 2 / smoothTime;
+        float dt = Time.deltaTime, w = 2 / smoothTime, decay = MathF.Exp(-w * dt);
         if (dt == 0) return current;
         Vector3 offset = current - target, push = (currentVelocity + offset * w) * dt;
-        var step = target + (offset + push) * MathF.Exp(-w * dt) - current;
+        var step = target + (offset + push) * decay - current;
         float limit = maxSpeed * dt, length = step.magnitude;
         if (length > limit)
         {
             step = step * (limit / length);
             currentVelocity = step * (1 / dt);
         }
-        else currentVelocity = (currentVelocity - push * w) * MathF.Exp(-w * dt);
+        else currentVelocity = (currentVelocity - push * w) * decay;
         return current + step;
     }
 
