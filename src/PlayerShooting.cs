@@ -24,7 +24,7 @@ public class PlayerShooting : MonoBehaviour
                 Debug.Log("PEW!!");
 
                 //Deal with gun cooldown
-                cooldownTimer += fireDelay;
+                cooldownTimer = fireDelay;
 
                 //Fire Gun
                 Instantiate(bulletPrefab, transform.position, transform.rotation);
