@@ -79,11 +79,8 @@ public static class Game
         scroll.player = ship;
         scroll.starsSpeed = .01f;
 
-        var canvas = Make("Canvas");
-        canvas.AddComponent<UnityEngine.UI.Text>();
-
         return new[] { controller, sound, ship, Enemy("Enemy1", -8, 6), Enemy("Enemy2", 8, -6), Enemy("Enemy3", -9, -5),
-            cell, view, stars, canvas, Make("good") };
+            cell, view, stars, Make("Canvas"), Make("good") };
     }
 
     static GameObject Make(string name, float x = 0, float y = 0, float z = 0, string tag = "Untagged")

@@ -41,7 +41,6 @@ public class player : MonoBehaviour
     void Update(){
         if(g.won){
             fin.SetActive(true);
-            var text = canvas.GetComponent<UnityEngine.UI.Text>();
         }
         if(Input.GetKeyDown(KeyCode.R)){
             // Restart goes through the title scene.

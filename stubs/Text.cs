@@ -1,4 +1,0 @@
-// A stand-in for the Unity engine's UI text.
-namespace UnityEngine.UI;
-
-public class Text : Behaviour { }
